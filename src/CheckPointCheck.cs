@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CheckPointCheck : MonoBehaviour
 {
-    private GameObject Nextpoint;
+    public GameObject Nextpoint;
     void Start()
     {
         // Next point stays hidden until the car tagged PlayerC enters this trigger.

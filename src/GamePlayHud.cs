@@ -12,7 +12,7 @@ public class GamePlayHud : MonoBehaviour
     public GameObject PauseDialog, playercanvas, LevelComplete, LevelFail, rateUs;
 
     private int countCoins;
-    private Text showCountCoins;
+    public Text showCountCoins;
 
     public Text timeLeft;
     public Text distance;
@@ -516,6 +516,7 @@ public class GamePlayHud : MonoBehaviour
         }
 
         LevelComplete.SetActive(true);
+        totalWinScore();
         TimerPanel.SetActive(false);
         playercanvas.SetActive(false);
         Time.timeScale = 0;
@@ -682,6 +683,7 @@ public class GamePlayHud : MonoBehaviour
     public void setSpeed()
     {
         int componentValue = (int)speed.speed;
+        showTextSpeed.text = componentValue.ToString();
     }
 
     public void setCoinsText()

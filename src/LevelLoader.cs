@@ -1,15 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Start and Update are empty, so this component adds no behaviour.
+/// Loads the level's car: once it starts, the car is in the scene and the HUD may show its speed.
 /// </summary>
-public class carLoader : MonoBehaviour
+public class LevelLoader : MonoBehaviour
 {
 
     // Start is called before the first frame update
     void Start()
     {
-
+        FindObjectOfType<GamePlayHud>().carlaod = true;
     }
 
     // Update is called once per frame

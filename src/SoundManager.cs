@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SoundManager : MonoBehaviour
+{
+    public AudioClip[] clips;
+
+    public void PlaySound(int i)
+    {
+        GetComponent<AudioSource>().PlayOneShot(clips[i]);
+    }
+}
