@@ -117,13 +117,10 @@ public static class Program
                 typeof(GamePlayHud).GetMethod(words[1]).Invoke(hud, BindingFlags.DoNotWrapExceptions, null, null, null);
                 break;
             case "enter":
-                Find(words[1]).SendMessage("OnTriggerEnter", Find(words[2]).GetComponent<Collider>());
-                break;
             case "stay":
-                Find(words[1]).SendMessage("OnTriggerStay", Find(words[2]).GetComponent<Collider>());
-                break;
             case "exit":
-                Find(words[1]).SendMessage("OnTriggerExit", Find(words[2]).GetComponent<Collider>());
+                string message = "OnTrigger" + char.ToUpper(words[0][0]) + words[0].Substring(1);
+                Find(words[1]).SendMessage(message, Find(words[2]).GetComponent<Collider>());
                 break;
             case "hit":
                 Find(words[1]).SendMessage("OnCollisionEnter", new Collision { gameObject = Find(words[2]) });

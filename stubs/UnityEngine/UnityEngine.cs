@@ -71,9 +71,12 @@ namespace UnityEngine
         /// </summary>
         public void SendMessage(string methodName, object value)
         {
-            foreach (Component component in active ? components.ToList() : new List<Component>())
+            if (active)
             {
-                PlayerLoop.Send(component, methodName, value);
+                foreach (Component component in components.ToList())
+                {
+                    PlayerLoop.Send(component, methodName, value);
+                }
             }
         }
     }
