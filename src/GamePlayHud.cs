@@ -688,10 +688,9 @@ public class GamePlayHud : MonoBehaviour
 
     public void setCoinsText()
     {
-        countCoins = countCoins * 10;
 
 
-        showCountCoins.text = countCoins.ToString();
+        showCountCoins.text = (countCoins * 10).ToString();
 
 
     }
