@@ -406,7 +406,7 @@ public class GamePlayHud : MonoBehaviour
             // calls, so the countdown follows the frame rate.
             checker++;
             temp--;
-            if ((checker == 60) && (timeValue >= 0))
+            if ((checker == Constant.multiplier) && (timeValue >= 0))
             {
                 timeValue--;
                 timeint++;
