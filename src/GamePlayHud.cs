@@ -445,7 +445,7 @@ public class GamePlayHud : MonoBehaviour
         // a 90 second level after 30 ticks shows "60s".
         timeint2 = timevalue2 - timeint;
 
-        timeLeft.text = timeint2 + "" + "s";
+        timeLeft.text = timeint2 + "s";
 
     }
 
@@ -454,11 +454,9 @@ public class GamePlayHud : MonoBehaviour
         // For example, 125 gives 2 minutes and 5 seconds, shown as "2:05".
         int minutes = Mathf.FloorToInt(timeValue / 60F);
 
-        int seconds = Mathf.FloorToInt(timeValue - minutes * 60);
+        int seconds = timeValue - minutes * 60;
 
-        string niceTime = string.Format("{0:0}:{1:00}", minutes, seconds);
-
-        Timer.text = string.Empty + niceTime;
+        Timer.text = string.Format("{0:0}:{1:00}", minutes, seconds);
     }
 
     private void totalWinScore()
@@ -490,9 +488,7 @@ public class GamePlayHud : MonoBehaviour
         StartCoroutine(ShowLevelComplete());
         // The 300 coins are granted right away, before the delayed dialog appears, and are added
         // on top of any other reward.
-        int money = PlayerPrefs.GetInt("Coins");
-        money = money + 300;
-        PlayerPrefs.SetInt("Coins", money);
+        PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 300);
 
 
 
@@ -682,8 +678,7 @@ public class GamePlayHud : MonoBehaviour
 
     public void setSpeed()
     {
-        int componentValue = (int)speed.speed;
-        showTextSpeed.text = componentValue.ToString();
+        showTextSpeed.text = ((int)speed.speed).ToString();
     }
 
     public void setCoinsText()
