@@ -28,7 +28,7 @@ public class GamePlayHud : MonoBehaviour
 
 
 
-    private RCC_CameraConfig triggerCollider;
+    private RCC_CameraConfig cameraConfig;
 
     public GameObject cam;
     public int count = 0;
@@ -58,9 +58,9 @@ public class GamePlayHud : MonoBehaviour
 
     public Text showTextSpeed;
 
-    private RCC_CarControllerV3 speed;
+    private RCC_CarControllerV3 carController;
 
-    private int timeint, timeint2, timevalue2;
+    private int secondsPassed, secondsLeft, levelTime;
 
     private distance dist;
 
@@ -366,14 +366,14 @@ public class GamePlayHud : MonoBehaviour
 
         setScore();
         SoundManager = GameObject.FindGameObjectWithTag("Sound");
-        speed = FindObjectOfType<RCC_CarControllerV3>();
+        carController = FindObjectOfType<RCC_CarControllerV3>();
         rail = FindObjectOfType<railngAnim>();
         anim = GetComponent<Animator>();
         // This must run after Awake, where ShowObjective calls setTimer, so that it captures the
         // level's full time instead of zero.
-        timevalue2 = timeValue;
+        levelTime = timeValue;
         sm = FindObjectOfType<SmoothFollow>();
-        triggerCollider = FindObjectOfType<RCC_CameraConfig>();
+        cameraConfig = FindObjectOfType<RCC_CameraConfig>();
     }
 
 
@@ -382,14 +382,14 @@ public class GamePlayHud : MonoBehaviour
         // Until a car controller is found, the lookup is retried every frame.
         if (carlaod)
         {
-            if (speed != null)
+            if (carController != null)
             {
 
                 setSpeed();
             }
             else
             {
-                speed = FindObjectOfType<RCC_CarControllerV3>();
+                carController = FindObjectOfType<RCC_CarControllerV3>();
             }
         }
 
@@ -409,7 +409,7 @@ public class GamePlayHud : MonoBehaviour
             if ((checker == Constant.multiplier) && (timeValue >= 0))
             {
                 timeValue--;
-                timeint++;
+                secondsPassed++;
 
                 checker = 0;
 
@@ -441,11 +441,11 @@ public class GamePlayHud : MonoBehaviour
             myMusic.volume = volume.value;
         }
 
-        // timevalue2 holds the level's starting time, so this gives the seconds left. For example,
+        // levelTime holds the level's starting time, so this gives the seconds left. For example,
         // a 90 second level after 30 ticks shows "60s".
-        timeint2 = timevalue2 - timeint;
+        secondsLeft = levelTime - secondsPassed;
 
-        timeLeft.text = timeint2 + "s";
+        timeLeft.text = secondsLeft + "s";
 
     }
 
@@ -466,7 +466,7 @@ public class GamePlayHud : MonoBehaviour
 
         int distanceReward = (int)(dist.myDistance * 0.2);
 
-        int timeReward = (timeint2 * 3);
+        int timeReward = (secondsLeft * 3);
 
         int coinReward = countCoins * 5;
 
@@ -678,7 +678,7 @@ public class GamePlayHud : MonoBehaviour
 
     public void setSpeed()
     {
-        showTextSpeed.text = ((int)speed.speed).ToString();
+        showTextSpeed.text = ((int)carController.speed).ToString();
     }
 
     public void setCoinsText()
