@@ -65,7 +65,7 @@ public class GamePlayHud : MonoBehaviour
     private distance dist;
 
     public LevelLoader loadCar;
-    public bool carlaod;
+    public bool carLoaded;
 
     public GameObject speedPanel;
     public Slider volume;
@@ -84,7 +84,7 @@ public class GamePlayHud : MonoBehaviour
     private void Awake()
     {
         AdsManager = FindObjectOfType<AdsCallingManager>();
-        carlaod = false;
+        carLoaded = false;
 
         score = PlayerPrefs.GetInt("score", score);
 
@@ -380,7 +380,7 @@ public class GamePlayHud : MonoBehaviour
     void Update()
     {
         // Until a car controller is found, the lookup is retried every frame.
-        if (carlaod)
+        if (carLoaded)
         {
             if (carController != null)
             {

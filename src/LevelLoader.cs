@@ -9,7 +9,7 @@ public class LevelLoader : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        FindObjectOfType<GamePlayHud>().carlaod = true;
+        FindObjectOfType<GamePlayHud>().carLoaded = true;
     }
 
     // Update is called once per frame
